@@ -72,8 +72,7 @@ public class Player : MonoBehaviour
             black.color = Color.Lerp(black.color, new Color(0, 0, 0, 0), 0.1f);
         }
 
-        // Leaving the box x in ±11, y in ±6 kills the player. This check repeats every frame while
-        // outside, so Dead can start many times.
+        // Leaving the box x in ±11, y in ±6 kills the player.
         if (transform.position.x >= 11 || transform.position.x <= -11 || transform.position.y <= -6 || transform.position.y >= 6)
         {
             StartCoroutine("Dead");
@@ -90,8 +89,6 @@ public class Player : MonoBehaviour
     {
         if (collision.gameObject.tag == "Rock")
         {
-            // OnCollisionEnter can fire again before the restart, and each hit starts another Dead
-            // coroutine.
             StartCoroutine("Dead");
         }
     }
@@ -101,6 +98,7 @@ public class Player : MonoBehaviour
     /// </summary>
     IEnumerator Dead()
     {
+        if (isDead == true) yield break;
         isDead = true;
         Time.timeScale = 0.3f;
         Time.fixedDeltaTime = 0.02f * Time.timeScale;
