@@ -1,4 +1,4 @@
-// A plain stand-in for the Unity engine: what src/ and example/ call, and a small frame loop.
+// A plain stand-in for the Unity engine: what src/ and example/ call, and a frame loop.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -138,7 +138,7 @@ public static class Engine
         float dt = Time.timeScale / 60;
         Time.time += dt;
         var components = Objects.SelectMany(o => o.components).ToList();
-        var bodies = components.OfType<Rigidbody>();
+        var bodies = components.OfType<Rigidbody>().ToList();
         foreach (var body in bodies)
         {
             if (body.useGravity) body.velocity.y -= 9.81f * dt;
