@@ -16,7 +16,7 @@ public class GameSystem : MonoBehaviour
 
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.Space) && player.isDead == true)
+        if (Input.GetKeyDown(KeyCode.Space) && player.isDead == true && gamestart == false)
         {
             player.isDead = false;
             // Restarts spawning by coroutine name, so the method must stay named GameStart. The

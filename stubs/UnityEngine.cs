@@ -99,7 +99,7 @@ public class Rigidbody : Component
     public void AddForce(Vector3 force) => velocity += Time.fixedDeltaTime / mass * force;
 }
 
-public struct Material { public Color color; } // each renderer's own, as in Unity
+public struct Material { public Color color; } // each renderer's own
 public class MeshRenderer : Component { public Material material; }
 public class Camera : Component { public float orthographicSize; }
 public class Collision { public GameObject gameObject; }
@@ -107,7 +107,6 @@ public class Collision { public GameObject gameObject; }
 public class AudioSource : Component { public float volume; public bool isPlaying; public void Play() => isPlaying = true; }
 public class ParticleSystem : Component { public bool isPlaying; public void Play() => isPlaying = true; public void Stop() => isPlaying = false; }
 
-// The frame loop.
 public static class Engine
 {
     public static readonly Dictionary<string, Action> Scenes = new();
